@@ -9,8 +9,7 @@ public class IAPManager : MonoSingleton<IAPManager>
 {
 
     /// <summary>
-    /// Store product identifiers; purchase and product requests do nothing with them in the shown
-    /// code.
+    /// Store product identifiers, handed to the store at startup.
     /// </summary>
     public string[] iapIds = new string[] { "com.renraro.driller.gold1", "com.renraro.driller.gold2", "com.renraro.driller.gold3", "com.renraro.driller.diamond1", "com.renraro.driller.diamond2", "com.renraro.driller.diamond3" };
 
@@ -24,10 +23,36 @@ public class IAPManager : MonoSingleton<IAPManager>
 
     public void RequestProductData()
     {
+        Store.RequestProducts(iapIds);
     }
 
     public void Purchase(string productIdentifier)
     {
+        Store.Purchase(productIdentifier, OnPurchased);
+    }
+
+    /// <summary>
+    /// A paid product adds its amount to its currency and stops the ads; an unpaid one changes
+    /// nothing.
+    /// </summary>
+    void OnPurchased(string productIdentifier, bool paid)
+    {
+        if (!paid)
+        {
+            return;
+        }
+        IAPItem item = MonoSingleton<LoadData>.inst.GetIAPItem(productIdentifier);
+        Player player = MonoSingleton<PlayerInfo>.inst.player;
+        if (item.priceType == PriceType.gold)
+        {
+            player.Gold += item.amount;
+        }
+        else
+        {
+            player.Diamond += item.amount;
+        }
+        player.BoughtIap = 1;
+        MonoSingleton<PlayerInfo>.inst.SaveData();
     }
 
     public override void Release()

@@ -24,7 +24,7 @@ public class LavaRockLogicBak : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D _colision)
     {
-        if (_colision.GetComponent<DrillLogic>() != null)
+        if (_colision.GetComponent<DrillerControl>() != null)
         {
             Explode();
         }

@@ -19,13 +19,21 @@ public class NotificationManager : MonoBehaviour {
         {
             newDate = newDate.AddDays(1);
         }
-
+        NotificationMessage(message, newDate, isRepeatDay);
     }
 
     public static void NotificationMessage(string message, DateTime newDate , bool isRepeatDay)
     {
         if (newDate > System.DateTime.Now)
         {
+            LocalNotification notification = new LocalNotification();
+            notification.fireDate = newDate;
+            notification.alertBody = message;
+            if (isRepeatDay)
+            {
+                notification.repeatInterval = CalendarUnit.Day;
+            }
+            NotificationServices.ScheduleLocalNotification(notification);
         }
     }
 
@@ -38,7 +46,7 @@ public class NotificationManager : MonoBehaviour {
     {
         if (paused)
         {
-            // On pause, a reminder is prepared for 20:00 five days later; on resume pending ones
+            // On pause, a reminder is scheduled for 20:00 five days later; on resume pending ones
             // are cleared.
             NotificationMessage(LanguageManager.inst.GetValue("Notification"), 20, 5, true);
         }
@@ -50,6 +58,7 @@ public class NotificationManager : MonoBehaviour {
 
     void CleanNotification()
     {
+        NotificationServices.CancelAllLocalNotifications();
     }
 
 

@@ -144,3 +144,24 @@ using EZData;
             
         }
     }
+
+	/// <summary>
+	/// The currency header: keeps its context's Gold and Diamond equal to the player's.
+	/// </summary>
+	public class PlayerInfoPanel : MonoBehaviour
+	{
+		public NguiRootContext View;
+		public PlayerInfoConext Context;
+
+        private void Awake()
+		{
+		    Context = new PlayerInfoConext();
+		    View.SetContext(Context);
+		}
+
+        void Update()
+        {
+            Context.Gold = PlayerInfo.inst.player.Gold;
+            Context.Diamond = PlayerInfo.inst.player.Diamond;
+        }
+    }

@@ -209,31 +209,3 @@ public class Tile : MonoBehaviour
         collider.enabled = false;
     }
 }
-public enum TileType
-{
-    Tile,
-    Back
-}
-public enum TileName
-{
-    Dirt,
-    Ice,
-    HardIce,
-    Stone,
-    TempleBlock,
-    Hard_3
-}
-public enum TileDebris
-{
-    DirtDebris,
-    IceDebris,
-    StoneDebris,
-    TempleDebris
-}
-public enum TileBackName
-{
-    DirtBack,
-    BlackBack,
-    BlackBack02,
-    BlackBack03,
-}
