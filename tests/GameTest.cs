@@ -34,6 +34,13 @@ public abstract class GameTest : IDisposable
         for (int i = 0; i < count; i++) Engine.Frame(Host.FrameTime);
     }
 
+    /// <summary>Starts the host's first scene: the managers come alive.</summary>
+    protected static void Boot()
+    {
+        Host.Start();
+        Frames(1);
+    }
+
     /// <summary>Starts the game through the host and runs it until the main menu has loaded.</summary>
     protected void StartGame()
     {

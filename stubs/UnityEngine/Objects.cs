@@ -48,13 +48,21 @@ namespace UnityEngine
             return Engine.Clone(original, position, rotation);
         }
 
+        /// <summary>The components of that type on active objects.</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new List<Object>();
+            foreach (GameObject go in Engine.objects)
+                if (go.alive && !go.destroyed && go.activeInHierarchy)
+                    foreach (Component c in go.components)
+                        if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
+            return found.ToArray();
+        }
+
         public static Object FindObjectOfType(Type type)
         {
-            foreach (GameObject go in Engine.objects)
-                if (go.alive && go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
+            Object[] found = FindObjectsOfType(type);
+            return found.Length > 0 ? found[0] : null;
         }
     }
 
@@ -121,10 +129,12 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>Calls the method on every component of an active object.</summary>
         public void SendMessage(string methodName, object value = null)
         {
-            foreach (Component c in components.ToArray())
-                if (!c.destroyed) Engine.Send(c, methodName, value);
+            if (alive && activeInHierarchy)
+                foreach (Component c in components.ToArray())
+                    if (!c.destroyed) Engine.Send(c, methodName, value);
         }
     }
 
@@ -135,7 +145,6 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
         internal bool awake, started;
     }
 
