@@ -110,7 +110,11 @@ public class GameTests : GameTest
         Tile dirt = NewTile(TileName.Dirt, at + new Vector3(1.5f, 0));
         Tile ice = NewTile(TileName.Ice, at + new Vector3(-1.5f, 0));
         Tile far = NewTile(TileName.Stone, at + new Vector3(0, 3.5f));
-        Frames(1);
+        Tile hidden = NewTile(TileName.Stone, at + new Vector3(0, -1.5f));
+        hidden.gameObject.SendMessage("OnBecameInvisible");
+        rock.gameObject.SendMessage("OnBecameVisible");
+        Frames(6);
+        Assert.InRange(rock.sprite.color.a, 0.5f, 0.9f);
         float heat = game.drillControl.CurrentHeat;
 
         rock.gameObject.SendMessage("OnTriggerEnter2D", game.m_driller.GetComponent<Collider2D>());
@@ -118,7 +122,7 @@ public class GameTests : GameTest
         Assert.Equal(1, explosions);
         Assert.Equal(5 - 5 * 0.5f, dirt.Health, 4);
         Assert.Equal(8 - 8 * 0.5f * 0.5f, ice.Health, 4);
-        Assert.Equal(10, far.Health);
+        Assert.Equal(new[] { 10f, 10f }, new[] { far.Health, hidden.Health });
         Assert.Equal(heat + 50, game.drillControl.CurrentHeat, 4);
         Assert.False(rock.gameObject.activeSelf);
         Explosion effect = Find<Explosion>();
