@@ -8,7 +8,7 @@ namespace UnityEngine.Purchasing
     public static class Store
     {
         static bool paid;
-        public static readonly List<string> products = new List<string>();
+        static readonly List<string> products = new List<string>();
 
         public static void AnswerPaid(bool value) { paid = value; }
 

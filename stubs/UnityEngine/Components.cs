@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         /// <summary>The enabled camera tagged MainCamera.</summary>
@@ -55,8 +54,7 @@ namespace UnityEngine
     {
         public bool isKinematic;
         public Vector2 velocity;
-        public float mass = 1;
-        public void AddForce(Vector2 force) { velocity += force * (Time.fixedDeltaTime / mass); }
+        public void AddForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
     }
 
     public class Collision2D
@@ -123,5 +121,5 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
-    public enum SystemLanguage { Chinese, English, French, German, Japanese, ChineseSimplified }
+    public enum SystemLanguage { Chinese, English, French, ChineseSimplified }
 }

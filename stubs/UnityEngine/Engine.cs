@@ -377,7 +377,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float timeScale { get; set; } = 1;
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
     }
 
     public static class Debug
