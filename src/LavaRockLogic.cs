@@ -103,30 +103,30 @@ public class LavaRockLogic : MonoBehaviour
         }
         Exploded = true;
         
+        // Depth bands: beyond 600, 1000 and 1400 units from y = 0 the radius becomes 3.5, 4.5
+        // and 5.
+        if (Mathf.Abs(myTransform.position.y) > 1400)
+        {
+            radius = 5;
+        }
+        else if (Mathf.Abs(myTransform.position.y) > 1000)
+        {
+            radius = 4.5f;
+        }
+        else if (Mathf.Abs(myTransform.position.y) > 600)
+        {
+            radius = 3.5f;
+        }
+        else
+        {
+            radius = 3f;
+        }
+
         Collider2D[] colliders = Physics2D.OverlapCircleAll(myTransform.position, radius);
         for (int i = 0; i < colliders.Length; i++)
         {
             float damageFactor = 0.1f;
 
-            // Depth bands: beyond 600, 1000 and 1400 units from y = 0 the radius becomes 3.5, 4.5
-            // and 5.
-            if (Mathf.Abs(myTransform.position.y) > 1400)
-            {
-                radius = 5;
-            }
-            else if (Mathf.Abs(myTransform.position.y) > 1000)
-            {
-                radius = 4.5f;
-            }
-            else if (Mathf.Abs(myTransform.position.y) > 600)
-            {
-                radius = 3.5f;
-            }
-            else
-            {
-                radius = 3f;
-            }
-            
             Tile tile = colliders[i].GetComponent<Tile>();
             if (tile != null)
             {

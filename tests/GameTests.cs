@@ -133,6 +133,12 @@ public class GameTests : GameTest
         Host.Run(2.1f);
         Assert.False(effect.gameObject.activeSelf);
         Assert.False(effect.explosionAnimator.GetBool("Enable"));
+
+        // A rock's first blast in a deep band reaches that band's radius, 5 beyond 1400.
+        LavaRockLogic deep = PoolManager.inst.GetObject("LavaRock", new Vector3(0, -1501), Quaternion.identity).GetComponent<LavaRockLogic>();
+        Tile temple = NewTile(TileName.TempleBlock, new Vector3(4, -1501));
+        deep.Explode();
+        Assert.Equal(30 - 30 * 0.5f * (1 - 4 / 5f), temple.Health, 4);
     }
 
     [Fact]
