@@ -87,12 +87,12 @@ public class GameCenterLogic : MonoSingleton<GameCenterLogic>
             keys.Add(key);
         }
         // Walks thresholds from the last inserted key down and reports only the first one the
-        // depth strictly exceeds; with keys inserted ascending, depth 1200 reports the 1000
-        // achievement, and exactly 1000 reports 500.
+        // depth reaches; with keys inserted ascending, depth 1200 reports the 1000
+        // achievement, and exactly 1000 reports 1000.
         for (int i = keys.Count - 1; i >= 0; i--)
         {
             int achiDepth = keys[i];
-            if (depth > achiDepth)
+            if (depth >= achiDepth)
             {
                 MyDebug.Debug.Log(achievements[achiDepth] + "<<<achievements[achiDepth]");
                 Social.Active.ReportProgress(achievements[achiDepth], 100, null);

@@ -41,6 +41,7 @@ public class LavaRockLogicBak : MonoBehaviour
         // with DrillerControl must exist.
         m_driller = GameObject.Find("Driller").GetComponent<DrillerControl>();
         Collider2D[] colliders = Physics2D.OverlapCircleAll(transform.position, 3);
+        bool heated = false;
 
         for (int i = 0; i < colliders.Length; i++)
         {
@@ -50,8 +51,9 @@ public class LavaRockLogicBak : MonoBehaviour
             }
 
             bool isDrill = colliders[i].GetComponent<DrillerControl>() != null || (colliders[i].transform.parent != null && colliders[i].transform.parent.GetComponent<DrillerControl>() != null);
-            if (isDrill)
+            if (isDrill && !heated)
             {
+                heated = true;
                 float distance = (m_driller.transform.position - transform.position).magnitude;
 
                 // Heat falls off over 7 units, which is wider than the 3-unit query. A drill 3

@@ -55,11 +55,14 @@ public abstract class MonoSingleton<T> : MyBehaviour where T : MonoSingleton<T> 
 		{
 			_Instance = this as T;
 		}
-		// Releases and clears the shared instance whenever any instance of T is destroyed, even a
-		// duplicate.
-		_Instance.Release();
+		// Releases the destroyed component; the shared instance is cleared only when it is the one
+		// destroyed, so a destroyed duplicate leaves the live instance working.
+		Release();
 		CheckEvents ();
-		_Instance = null;		
+		if(_Instance == this)
+		{
+			_Instance = null;
+		}
 	}	
 
 }

@@ -190,6 +190,7 @@ public class Tile : MonoBehaviour
             if (Health > s)
             {
                 m_damageSprite.SetSprite(DamageSprites[i]);
+                m_damageSprite.gameObject.SetActive(true);
             }
         }
 

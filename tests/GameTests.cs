@@ -78,8 +78,10 @@ public class GameTests : GameTest
         Assert.Equal(10 + 30, Head.damage);
 
         float speed = game.drillControl.VelocityPercent;
+        Assert.False(tile.m_damageSprite.gameObject.activeSelf);
         tile.gameObject.SendMessage("OnTriggerEnter2D", head);
         Assert.Equal(10 - speed * 2, tile.Health, 4);
+        Assert.True(tile.m_damageSprite.gameObject.activeSelf);
         tile.gameObject.SendMessage("OnTriggerStay2D", head);
         Assert.Equal(10 - speed * 2 - 40 * Host.FrameTime, tile.Health, 4);
         tile.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(game.m_driller.GetComponent<Collider2D>(), new Vector2(0, 5)));
@@ -139,6 +141,14 @@ public class GameTests : GameTest
         Tile temple = NewTile(TileName.TempleBlock, new Vector3(4, -1501));
         deep.Explode();
         Assert.Equal(30 - 30 * 0.5f * (1 - 4 / 5f), temple.Health, 4);
+
+        // The older rock heats the driller once, however many of the driller's colliders are in range.
+        LavaRockLogicBak bak = new GameObject("LavaRockBak", typeof(LavaRockLogicBak)).GetComponent<LavaRockLogicBak>();
+        bak.ExplosionPrefab = new GameObject("Blast");
+        bak.transform.position = game.m_driller.transform.position;
+        heat = game.drillControl.CurrentHeat;
+        bak.Explode();
+        Assert.Equal(heat + 10, game.drillControl.CurrentHeat, 4);
     }
 
     [Fact]

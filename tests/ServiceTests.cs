@@ -67,7 +67,7 @@ public class ServiceTests : GameTest
 
         var platform = (Platform)Social.Active;
         Assert.Equal(new[] { "maximumDepth:321", "detonateLava:4" }, platform.scores.Select(s => s.Key + ":" + s.Value));
-        Assert.Equal(new[] { "achievement_depth_500", "achievement_depth_1000", "achievement_depth_3000" }, platform.progress.Select(p => p.Key));
+        Assert.Equal(new[] { "achievement_depth_500", "achievement_depth_500", "achievement_depth_1000", "achievement_depth_3000" }, platform.progress.Select(p => p.Key));
         Assert.All(platform.progress, p => Assert.Equal(100, p.Value));
     }
 }
