@@ -53,7 +53,7 @@ public class DevourererLogic : MonoBehaviour
         // The hazard may never sit more than 3 units below the camera, so it keeps pace however
         // fast the camera descends.
         var y = Mathf.Max(Camera.main.transform.position.y - 3, this.transform.position.y);
-        this.transform.position = new Vector3(Camera.main.GetComponent<Camera>().transform.position.x, y);
+        this.transform.position = new Vector3(Camera.main.transform.position.x, y);
         if (this.BurnAmount > 0)
         {
             // The red flash set by Hit fades back to white over half a second.

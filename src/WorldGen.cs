@@ -50,7 +50,7 @@ public class WorldGen : MonoBehaviour
 
         List<string> removingCellKeys = new List<string>();
 
-        cameraUpLineDepth = Camera.main.GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0, 1, 0)).y;
+        cameraUpLineDepth = Camera.main.ViewportToWorldPoint(new Vector3(0, 1, 0)).y;
 
         foreach (var key in m_cellMap.Keys)
         {
