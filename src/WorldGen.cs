@@ -54,9 +54,6 @@ public class WorldGen : MonoBehaviour
 
         foreach (var key in m_cellMap.Keys)
         {
-            int yCell = Int32.Parse(key.Substring(key.IndexOf('y') + 1));
-
-
             if (m_cellMap[key].transform.position.y > cameraUpLineDepth)
             {
                 removingCellKeys.Add(key);
@@ -69,13 +66,13 @@ public class WorldGen : MonoBehaviour
 
         // Keys are gathered first because each coroutine removes its key before its first yield,
         // which would break the enumeration above.
-        foreach (var key1 in removingCellKeys)
+        foreach (var key in removingCellKeys)
         {
-            if (!removingList.Contains(key1))
+            if (!removingList.Contains(key))
             {
-                removingList.Add(key1);
+                removingList.Add(key);
 
-                StartCoroutine(RemoveDelay(key1));
+                StartCoroutine(RemoveDelay(key));
             }
         }
 
@@ -157,18 +154,18 @@ public class WorldGen : MonoBehaviour
 
 
 
-                    var cellObject1 = (TerrainGenerationCell)Instantiate(c,
+                    var cellObject = Instantiate(c,
                         new Vector3(currentCellX * cellSize, currentCellY * cellSize), Quaternion.identity);
 
 
-                    if (cellObject1 != null)
+                    if (cellObject != null)
                     {
-                        cellObject1.CellSize = cellSize;
+                        cellObject.CellSize = cellSize;
 
 
-                        cellObject1.transform.parent = this.transform;
+                        cellObject.transform.parent = this.transform;
 
-                        m_cellMap.Add(key, cellObject1.GetComponent<TerrainGenerationCell>());
+                        m_cellMap.Add(key, cellObject);
                     }
                 }
             }
