@@ -61,8 +61,8 @@ public class LoadData : MonoSingleton<LoadData> {
 		XmlElement node = doc.DocumentElement;
 		
 		
-		XmlNodeList xmlMd5List = node.SelectNodes ("/Root/Drill/Data");
-		foreach (XmlNode xn in xmlMd5List) {
+		XmlNodeList drillNodes = node.SelectNodes ("/Root/Drill/Data");
+		foreach (XmlNode xn in drillNodes) {
 			string dataStr = xn.InnerText;
 			// Each Data row is comma-separated: code, level, damage, heat, price, sprite name,
 			// price type. Rows are indexed by their order, not by the level field.
@@ -81,8 +81,8 @@ public class LoadData : MonoSingleton<LoadData> {
 
 
 		//load engine
-		XmlNodeList xmlMd5ListEngine = node.SelectNodes ("/Root/Engine/Data");
-		foreach (XmlNode xn in xmlMd5ListEngine) {
+		XmlNodeList engineNodes = node.SelectNodes ("/Root/Engine/Data");
+		foreach (XmlNode xn in engineNodes) {
 			string dataStr = xn.InnerText;
 			string[] datas = dataStr.Split (',');
 			EngineProperty property = new EngineProperty ();
@@ -98,8 +98,8 @@ public class LoadData : MonoSingleton<LoadData> {
 		}
 
 		//load Fridge
-		XmlNodeList xmlMd5ListFridge = node.SelectNodes ("/Root/Fridge/Data");
-		foreach (XmlNode xn in xmlMd5ListFridge) {
+		XmlNodeList fridgeNodes = node.SelectNodes ("/Root/Fridge/Data");
+		foreach (XmlNode xn in fridgeNodes) {
 			string dataStr = xn.InnerText;
 			// Fridge rows have one fewer field: code, level, cold, price, sprite name, price type.
 			string[] datas = dataStr.Split (',');
@@ -115,8 +115,8 @@ public class LoadData : MonoSingleton<LoadData> {
 		}
 
 		//load Laser
-		XmlNodeList xmlMd5ListLaser = node.SelectNodes ("/Root/Laser/Data");
-		foreach (XmlNode xn in xmlMd5ListLaser) {
+		XmlNodeList laserNodes = node.SelectNodes ("/Root/Laser/Data");
+		foreach (XmlNode xn in laserNodes) {
 			string dataStr = xn.InnerText;
 			string[] datas = dataStr.Split (',');
 			LaserProperty property = new LaserProperty ();
@@ -144,8 +144,8 @@ public class LoadData : MonoSingleton<LoadData> {
 		XmlElement node = doc.DocumentElement;
 		
 
-		XmlNodeList xmlMd5List = node.SelectNodes ("/Root/Tile/Data");
-		foreach (XmlNode xn in xmlMd5List) {
+		XmlNodeList tileNodes = node.SelectNodes ("/Root/Tile/Data");
+		foreach (XmlNode xn in tileNodes) {
 			string dataStr = xn.InnerText;
 			string[] datas = dataStr.Split (',');
 			string tileNameStr = datas [0];
@@ -175,8 +175,6 @@ public class LoadData : MonoSingleton<LoadData> {
 		doc.LoadXml (textasset.text);
 		XmlElement node = doc.DocumentElement;
 
-
-		XmlNodeList xmlMd5List = node.SelectNodes ("/TileSprites");
 
 		// Each child element's tag must name a TileName value; a repeated tag throws on Add.
 		foreach (XmlNode xn1 in node.ChildNodes) {
