@@ -133,8 +133,8 @@ public class LavaRockLogic : MonoBehaviour
                 float distance = (colliders[i].transform.position - myTransform.position).magnitude;
                 // Linear falloff: at distance 1.5 with radius 3 the factor is 0.5, and at or past
                 // the radius it is 0.
-                float otherValue = 1 - (distance / radius);
-                otherValue = Mathf.Clamp01(otherValue);
+                float falloff = 1 - (distance / radius);
+                falloff = Mathf.Clamp01(falloff);
                 float damage = 0;
                 // At the centre, dirt takes its full original health, stone 70%, ice and temple
                 // blocks 50%; other tile names take nothing.
@@ -152,17 +152,17 @@ public class LavaRockLogic : MonoBehaviour
                         damage = tile.OrgHealth * 0.5f;
                         break;
                 }
-                tile.Damage(damage * otherValue);
+                tile.Damage(damage * falloff);
             }
 
             bool isDrill = colliders[i].GetComponent<UnitBase>() != null;
             if (isDrill)
             {
                 float distance = (colliders[i].transform.position - myTransform.position).magnitude;
-                float otherValue = 1 - (distance / radius);
-                otherValue = Mathf.Clamp01(otherValue);
+                float falloff = 1 - (distance / radius);
+                falloff = Mathf.Clamp01(falloff);
                 // At the centre this adds 500 * 0.1 = 50 heat, scaled down linearly with distance.
-                m_driller.CurrentHeat += 500*damageFactor * otherValue;
+                m_driller.CurrentHeat += 500*damageFactor * falloff;
             }
         }
         Messenger.Broadcast("LavaExplosion");

@@ -58,8 +58,8 @@ public class LavaRockLogicBak : MonoBehaviour
 
                 // Heat falls off over 7 units, which is wider than the 3-unit query. A drill 3
                 // units away still gets 10 * (1 - 3/7) ≈ 5.7 heat.
-                float otherValue = 1 - (distance/7f);
-                m_driller.CurrentHeat += 10*otherValue;
+                float falloff = 1 - (distance/7f);
+                m_driller.CurrentHeat += 10*falloff;
 
             }
 

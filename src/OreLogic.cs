@@ -43,10 +43,10 @@ public class OreLogic : MonoBehaviour
 
         // The pull falls off quadratically and is zero from 20 units: at 10 units the factor is
         // 0.5² = 0.25.
-        float otherValue = 1 - Mathf.Clamp01(distance / 20f);
-        otherValue *= otherValue;
+        float falloff = 1 - Mathf.Clamp01(distance / 20f);
+        falloff *= falloff;
 
-        GetComponent<Rigidbody2D>().AddForce(otherValue * offset.normalized * 20f * Time.fixedDeltaTime);
+        GetComponent<Rigidbody2D>().AddForce(falloff * offset.normalized * 20f * Time.fixedDeltaTime);
     }
 
     void OnCollisionEnter2D(Collision2D _collision2D)

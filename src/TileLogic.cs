@@ -115,11 +115,11 @@ public class Tile : MonoBehaviour
         DrillHeadControl head = _colision.GetComponent<DrillHeadControl>();
         if (head != null && MonoSingleton<MainGameLogic>.Exist())
         {
-            float otherValue = MonoSingleton<MainGameLogic>.inst.drillControl.VelocityPercent;
+            float velocityPercent = MonoSingleton<MainGameLogic>.inst.drillControl.VelocityPercent;
 
             // Impact damage on first contact scales with drill speed. Because DrillHeadControl
             // adds 30, this equals the property damage minus 8.
-            float damageValue = otherValue*(head.damage-30-8);
+            float damageValue = velocityPercent*(head.damage-30-8);
            Damage(damageValue);
         }
     }
