@@ -60,9 +60,7 @@ public class TerrainGenerationCell : MonoBehaviour
     void GenerateOreMap()
     {
         m_oreMap = new int[CellSize * CellSize];
-        int oreAmount = Random.Range(5, 10);
-
-        int numOres = oreAmount;
+        int numOres = Random.Range(5, 10);
 
         for (int i = 0; i < numOres; i++)
         {
@@ -183,8 +181,8 @@ public class TerrainGenerationCell : MonoBehaviour
                 {
                     // The lava rock chance rises from 0.1% at the surface to 5% at 1000 units deep
                     // and beyond. There are none within 200 units of y = 0.
-                    float otherValue = Mathf.Clamp01(-myTransform.position.y / 1000f);
-                    bool isInRock = UnityEngine.Random.value >= Mathf.Lerp(0.999f, 0.95f, otherValue);
+                    float depthFactor = Mathf.Clamp01(-myTransform.position.y / 1000f);
+                    bool isInRock = UnityEngine.Random.value >= Mathf.Lerp(0.999f, 0.95f, depthFactor);
                     if (Mathf.Abs(myTransform.position.y) < 200)
                     {
                         isInRock = false;
