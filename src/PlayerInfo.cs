@@ -48,7 +48,7 @@ public class PlayerInfo : MonoSingleton<PlayerInfo> {
 			if(value is string){
 				PlayerPrefs.SetString(p.Name, (string)value); 
 			}else if(value is int){
-				PlayerPrefs.SetInt(p.Name, int.Parse(value.ToString()));
+				PlayerPrefs.SetInt(p.Name, (int)value);
 			}
 		}
 
