@@ -237,11 +237,11 @@ public class TerrainGenerationCell : MonoBehaviour
                     }
                     if (isOre && tempTile != null)
                     {
-                        GameObject temp = MonoSingleton<PoolManager>.inst.GetObject(oreName.ToString());
-                        temp.transform.parent = myTransform;
-                        temp.transform.localEulerAngles = new Vector3(0, 0, Random.Range(0, 4) * 90);
-                        temp.transform.localPosition = new Vector3(x, y);
-                        OreTileLogic orLogic = temp.GetComponent<OreTileLogic>();
+                        GameObject ore = MonoSingleton<PoolManager>.inst.GetObject(oreName.ToString());
+                        ore.transform.parent = myTransform;
+                        ore.transform.localEulerAngles = new Vector3(0, 0, Random.Range(0, 4) * 90);
+                        ore.transform.localPosition = new Vector3(x, y);
+                        OreTileLogic orLogic = ore.GetComponent<OreTileLogic>();
 
                         orLogic.block = myTransform;
                         tempTile.oreTileLogic = orLogic;

@@ -19,8 +19,8 @@ public class TutorialBuildArrow : MonoBehaviour
             // camera's screen into the UI camera's world.
             Vector3 pos = drillerControl.transform.TransformPoint(0, 2, 0);
 
-            Vector3 temp = Camera.main.WorldToScreenPoint(pos);
-            Vector3 realPos = UICamera.currentCamera.ScreenToWorldPoint(temp);
+            Vector3 screenPoint = Camera.main.WorldToScreenPoint(pos);
+            Vector3 realPos = UICamera.currentCamera.ScreenToWorldPoint(screenPoint);
             // Fixed depth keeps the arrow at a constant distance in front of the UI camera.
             realPos.z = 10;
             transform.position = realPos;
