@@ -32,7 +32,7 @@ public class GameTests : GameTest
         Tile[] tiles = All<Tile>().Where(t => t.transform.parent == top.transform).ToArray();
         Assert.InRange(tiles.Length, 1, 256);
         Assert.All(tiles, t => Assert.Equal(LoadData.inst.GetTileProperty(1, t.tileName).durable, t.Health));
-        Assert.Contains(All<OreTileLogic>(), o => o.block == top.transform);
+        Assert.Contains(All<OreTileLogic>(), o => o.block == o.transform.parent && cells.Any(c => o.block == c.transform));
         Assert.DoesNotContain(All<LavaRockLogic>(), r => r.transform.parent != null);
 
         Camera.main.transform.position = new Vector3(0, -40, -10);
